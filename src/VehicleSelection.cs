@@ -52,6 +52,7 @@ public class VehicleSelection : MonoBehaviour
         Create();
         // GetInt returns 0 for a missing key, so a first launch starts on the first vehicle.
         activeObjectIdx = PlayerPrefs.GetInt("ActiveIndex");
+        vehicleindex = activeObjectIdx;
          Spawnablevehicle[activeObjectIdx].gameObject.SetActive(true);
         AudioListener.volume = 1;
         // Keeps the device screen from dimming while this menu is open.
