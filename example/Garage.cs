@@ -124,9 +124,10 @@ public class Garage
 
     public string Screen()
     {
-        Vector3 position = Shown.transform.position;
+        GameObject shown = Shown;
+        Vector3 position = shown.transform.position;
         var panels = new (string name, GameObject panel)[] { ("Lock", selection.Lock), ("Buy", selection.BuyButton), ("Play", selection.playButton), ("Left", selection.leftButton.gameObject), ("Right", selection.rightButton.gameObject), ("Loading", selection.LoadingPanel), ("InsufficientCash", selection.insuficientCash) };
-        return $"vehicle {selection.Spawnablevehicle.IndexOf(Shown)} at ({position.x}, {position.y}, {position.z}) | price {selection.vehiclePrice.text} | earning{selection.totalEarningTxt.text} | xp{selection.TotalXpTxt.text}"
+        return $"vehicle {selection.Spawnablevehicle.IndexOf(shown)} at ({position.x}, {position.y}, {position.z}) | price {selection.vehiclePrice.text} | earning{selection.totalEarningTxt.text} | xp{selection.TotalXpTxt.text}"
             + $" | shown: {string.Join(" ", panels.Where(p => p.panel.activeSelf).Select(p => p.name))} | scene: {SceneManager.lastRequested ?? "-"}";
     }
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -25,7 +26,7 @@ public class GarageTests
         return garage;
     }
 
-    static bool[] Active(GameObject[] objects) => objects.Select(o => o.activeSelf).ToArray();
+    static bool[] Active(IEnumerable<GameObject> objects) => objects.Select(o => o.activeSelf).ToArray();
 
     [Fact]
     public void LaunchClearsSavedKeysAndSavesTheGameId()
@@ -41,11 +42,11 @@ public class GarageTests
     {
         Garage garage = Open(("TotalEarning", 5000), ("Total_XP", 40));
         Assert.All(garage.selection.Spawnablevehicle, v => Assert.Equal(new Vector3(0, 0, 10), v.transform.position));
-        Assert.Equal(new[] { true, false, false, false, false }, Active(garage.selection.Spawnablevehicle.ToArray()));
+        Assert.Equal(new[] { true, false, false, false, false }, Active(garage.selection.Spawnablevehicle));
         Assert.Equal("vehicle 0 at (0, 0, 10) | price $0 | earning 5000 | xp 40 | shown: Play Right | scene: -", garage.Screen());
 
         garage = Open(("ActiveIndex", 2));
-        Assert.Equal(new[] { false, false, true, false, false }, Active(garage.selection.Spawnablevehicle.ToArray()));
+        Assert.Equal(new[] { false, false, true, false, false }, Active(garage.selection.Spawnablevehicle));
         Assert.Contains("shown: Lock Buy Right |", garage.Screen());
     }
 
@@ -60,7 +61,7 @@ public class GarageTests
         {
             garage.Press("next");
         }
-        Assert.Equal(new[] { false, false, false, false, true }, Active(garage.selection.Spawnablevehicle.ToArray()));
+        Assert.Equal(new[] { false, false, false, false, true }, Active(garage.selection.Spawnablevehicle));
         Assert.Equal(new[] { false, false, false, false, true }, Active(garage.selection.Specifications));
         Assert.Equal("vehicle 4 at (0, 0, 10) | price $4000 | earning 0 | xp 0 | shown: Lock Buy Left | scene: -", garage.Screen());
         garage.Press("previous");
@@ -80,7 +81,7 @@ public class GarageTests
     {
         Garage garage = Open();
         garage.Press("select 3");
-        Assert.Equal(new[] { false, false, false, true, false }, Active(garage.selection.Spawnablevehicle.ToArray()));
+        Assert.Equal(new[] { false, false, false, true, false }, Active(garage.selection.Spawnablevehicle));
     }
 
     [Fact]
