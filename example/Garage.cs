@@ -133,13 +133,13 @@ public class Garage
 
     public static void Main(string[] args)
     {
-        Launch("1234567");
-        Console.WriteLine("GameId " + PlayerPrefs.GetString("GameId"));
         foreach (string argument in args)
         {
             string[] pair = argument.Split('=');
             PlayerPrefs.SetInt(pair[0], int.Parse(pair[1]));
         }
+        Launch("1234567");
+        Console.WriteLine("GameId " + PlayerPrefs.GetString("GameId"));
         Garage garage = Build();
         Run(0.1f);
         Console.WriteLine("underline " + garage.Underline.text.Replace("\n", "\\n"));

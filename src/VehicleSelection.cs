@@ -219,10 +219,10 @@ public class VehicleSelection : MonoBehaviour
 
     public void Play()
     {
-        // The loading panel is shown on both paths, including the locked one.
-        LoadingPanel.SetActive(true);
         if (!isLocked)
         {
+            // The loading panel is shown only when the next scene loads.
+            LoadingPanel.SetActive(true);
             // Only a vehicle that is actually launched is remembered. Browsing alone is not saved.
             PlayerPrefs.SetInt("ActiveIndex", activeObjectIdx);
             SceneManager.LoadScene("Level_Selection");
@@ -304,12 +304,13 @@ public class VehicleSelection : MonoBehaviour
         }
     }
     /// <summary>
-    /// This changes only the visible model and activeObjectIdx. vehicleindex, the specification
-    /// panel and the price text keep their previous values.
+    /// This changes the visible model, activeObjectIdx and vehicleindex. The specification panel
+    /// and the price text keep their previous values.
     /// </summary>
     public void SelectVehicle(int _index)
     {
         activeObjectIdx = _index;
+        vehicleindex = _index;
         for (int i = 0; i < vehicleList.Length; i++)
         {
             Spawnablevehicle[i].gameObject.SetActive(false);

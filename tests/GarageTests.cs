@@ -29,11 +29,11 @@ public class GarageTests
     static bool[] Active(IEnumerable<GameObject> objects) => objects.Select(o => o.activeSelf).ToArray();
 
     [Fact]
-    public void LaunchClearsSavedKeysAndSavesTheGameId()
+    public void LaunchKeepsSavedProgressAndSavesTheGameId()
     {
         PlayerPrefs.SetInt("TotalEarning", 5000);
         Garage.Launch("abc123");
-        Assert.Equal(0, PlayerPrefs.GetInt("TotalEarning"));
+        Assert.Equal(5000, PlayerPrefs.GetInt("TotalEarning"));
         Assert.Equal("abc123", PlayerPrefs.GetString("GameId"));
     }
 
@@ -77,11 +77,13 @@ public class GarageTests
     }
 
     [Fact]
-    public void SelectShowsThatVehicleOnly()
+    public void SelectShowsThatVehicleAndNextStepsFromIt()
     {
         Garage garage = Open();
         garage.Press("select 3");
         Assert.Equal(new[] { false, false, false, true, false }, Active(garage.selection.Spawnablevehicle));
+        garage.Press("next");
+        Assert.StartsWith("vehicle 4 ", garage.Screen());
     }
 
     [Fact]
@@ -104,7 +106,7 @@ public class GarageTests
         garage.Press("next");
         garage.Press("play");
         Garage.Run(2);
-        Assert.Contains("shown: Lock Buy Left Right Loading InsufficientCash | scene: -", garage.Screen());
+        Assert.Contains("shown: Lock Buy Left Right InsufficientCash | scene: -", garage.Screen());
         Assert.Equal(0, PlayerPrefs.GetInt("ActiveIndex"));
     }
 
