@@ -56,7 +56,7 @@ public class VehicleSelection : MonoBehaviour
          Spawnablevehicle[activeObjectIdx].gameObject.SetActive(true);
         AudioListener.volume = 1;
         // Keeps the device screen from dimming while this menu is open.
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         isLocked = false;
         setLocks();
         LockFree();
